@@ -180,9 +180,9 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     void OnButtonPress(string buttonName)
     {
-        if (ammo[currentAmmo] > 0)
+        if (ammo[currentAmmo] > 0 && weaponControl.GetCurrentWeapon().Shoot())
         {
-            weaponControl.GetCurrentWeapon().Shoot();
+            ammo[currentAmmo]--;
         }
     }
 }
