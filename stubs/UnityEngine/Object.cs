@@ -154,7 +154,7 @@ namespace UnityEngine
             if (active == value) return;
             bool was = activeInHierarchy;
             active = value;
-            if (!prefab && was != activeInHierarchy) Host.Activated(this, value);
+            if (!prefab && !Host.building && was != activeInHierarchy) Host.Activated(this, value);
         }
 
         public void SendMessage(string methodName, object value)
