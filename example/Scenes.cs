@@ -38,6 +38,16 @@ public static class Scenes
         Add<UIButton>(name, parent).onClick.Add(onClick);
     }
 
+    static GameObject QuitPanels(GameObject dialog, string name, Action quit, Action yes, Action no, out GameObject confirm)
+    {
+        GameObject main = Make(name + "Panel", dialog.transform);
+        confirm = Make(name + "ConfirmQuitPanel", dialog.transform, false);
+        Button("Quit", main.transform, quit);
+        Button("Yes", confirm.transform, yes);
+        Button("No", confirm.transform, no);
+        return main;
+    }
+
     static GameObject Body(GameObject go, float radius, bool gravity = true)
     {
         go.AddComponent<Collider>().radius = radius;
@@ -268,22 +278,14 @@ public static class Scenes
         WinDialogController win = Add<WinDialogController>("WinDialog", ui);
         gui.winDialog = win.gameObject;
         win.easyTouch = gui.easyTouch;
-        win.mainPanel = Make("WinPanel", win.transform);
-        win.confirmQuitPanel = Make("WinConfirmQuitPanel", win.transform, false);
+        win.mainPanel = QuitPanels(win.gameObject, "Win", win.QuitOnClick, win.YesOnClickQuitButton, win.NoOnClick, out win.confirmQuitPanel);
         Button("Next", win.mainPanel.transform, win.NextLevelOnClick);
-        Button("Quit", win.mainPanel.transform, win.QuitOnClick);
-        Button("Yes", win.confirmQuitPanel.transform, win.YesOnClickQuitButton);
-        Button("No", win.confirmQuitPanel.transform, win.NoOnClick);
         win.gameObject.SetActive(false);
 
         GameOverDialogController over = Add<GameOverDialogController>("GameOverDialog", ui);
         gui.gameOver = over.gameObject;
-        over.mainPanel = Make("GameOverPanel", over.transform);
-        over.confirmQuitPanel = Make("GameOverConfirmQuitPanel", over.transform, false);
+        over.mainPanel = QuitPanels(over.gameObject, "GameOver", over.QuitOnClick, over.YesOnClickQuitButton, over.NoOnClick, out over.confirmQuitPanel);
         Button("Restart", over.mainPanel.transform, over.RestartOnClick);
-        Button("Quit", over.mainPanel.transform, over.QuitOnClick);
-        Button("Yes", over.confirmQuitPanel.transform, over.YesOnClickQuitButton);
-        Button("No", over.confirmQuitPanel.transform, over.NoOnClick);
         over.gameObject.SetActive(false);
 
         WeatherController weather = Add<WeatherController>("WeatherController");

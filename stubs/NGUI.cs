@@ -3,6 +3,17 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+static class Handlers
+{
+    public static void Fire<T>(ref T current, T sender, List<Action> handlers)
+    {
+        T previous = current;
+        current = sender;
+        foreach (Action handler in handlers.ToArray()) handler();
+        current = previous;
+    }
+}
+
 public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
@@ -31,10 +42,7 @@ public class UIProgressBar : MonoBehaviour
             float v = Math.Clamp(value, 0f, 1f);
             if (v == barValue) return;
             barValue = v;
-            UIProgressBar previous = current;
-            current = this;
-            foreach (Action handler in onChange.ToArray()) handler();
-            current = previous;
+            Handlers.Fire(ref current, this, onChange);
         }
     }
 }
@@ -54,10 +62,7 @@ public class UIToggle : MonoBehaviour
         {
             if (value == state) return;
             state = value;
-            UIToggle previous = current;
-            current = this;
-            foreach (Action handler in onChange.ToArray()) handler();
-            current = previous;
+            Handlers.Fire(ref current, this, onChange);
         }
     }
 }
@@ -69,9 +74,6 @@ public class UIButton : MonoBehaviour
 
     public void Click()
     {
-        UIButton previous = current;
-        current = this;
-        foreach (Action handler in onClick.ToArray()) handler();
-        current = previous;
+        Handlers.Fire(ref current, this, onClick);
     }
 }
