@@ -55,6 +55,13 @@ public static class Scenes
         return go;
     }
 
+    static GameObject Part(string name, Transform parent)
+    {
+        GameObject part = Make(name, parent);
+        part.AddComponent<Rigidbody>();
+        return part;
+    }
+
     static GameObject Shell(string name, int damage, string tag = null)
     {
         GameObject shell = Body(Make(name, null, true, tag), 1f, false);
@@ -121,7 +128,7 @@ public static class Scenes
 
         GameObject wreck = Make("TankWreck");
         ExplosionEffect tankBlast = wreck.AddComponent<ExplosionEffect>();
-        tankBlast.explosionObjs = new[] { Body(Make("Turret", wreck.transform), 0.5f), Body(Make("Hull", wreck.transform), 0.5f) };
+        tankBlast.explosionObjs = new[] { Part("Turret", wreck.transform), Part("Hull", wreck.transform) };
         tankBlast.exp = fire;
         tankBlast.Sounds = new[] { explosion };
         Host.MakePrefab(wreck);
@@ -168,7 +175,7 @@ public static class Scenes
         soldier.AddComponent<DamageManager>().DeadReplacement = body;
         Host.MakePrefab(soldier);
 
-        GameObject truckWreck = Body(Make("TruckWreck"), 2f);
+        GameObject truckWreck = Part("TruckWreck", null);
         truckWreck.AddComponent<Animation>();
         truckWreck.AddComponent<ExplosionDead>();
         Host.MakePrefab(truckWreck);
@@ -192,7 +199,7 @@ public static class Scenes
 
         GameObject airWreck = Make("AircraftWreck");
         ExplosionEffectGuns airBlast = airWreck.AddComponent<ExplosionEffectGuns>();
-        airBlast.explosionObjs = new[] { Body(Make("Rotor", airWreck.transform), 0.5f) };
+        airBlast.explosionObjs = new[] { Part("Rotor", airWreck.transform) };
         airBlast.exp = fire;
         airBlast.Force = new Vector3(3, 3, 3);
         airBlast.Sounds = new[] { explosion };

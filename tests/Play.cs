@@ -24,10 +24,23 @@ public static class Play
         Environment.SetEnvironmentVariable(Application.SaveFolderVariable, SaveFolder);
     }
 
+    public static PlayerController Player => GameController.instance.playerControl;
+
+    public static AdmobScript Ad => Get<AdmobScript>("AdmobMainGame");
+
+    public static void Load(int scene, int level, params int[] ammo)
+    {
+        NewSave();
+        ES2.Save(level, "es2Level");
+        if (ammo.Length > 0) ES2.Save(ammo, "es2ammo");
+        Load(scene, false);
+    }
+
     public static void Load(int scene, bool newSave = true)
     {
         if (newSave) NewSave();
         Time.timeScale = 1f;
+        AudioSource.lastPlayed = null;
         Host.Load(scene);
         Host.Step();
     }
@@ -53,5 +66,26 @@ public static class Play
         Host.HoldButton(button, true);
         Host.Run(seconds);
         Host.HoldButton(button, false);
+    }
+
+    public static int Count(string name) => Host.Active().Count(o => o.name == name);
+
+    public static float Aim(GameObject from, GameObject to) =>
+        Vector3.Dot(from.transform.forward, (to.transform.position - from.transform.position).normalized);
+
+    public static void Kill(params string[] tags)
+    {
+        foreach (GameObject go in Host.Active().Where(o => tags.Contains(o.tag)))
+            go.GetComponent<DamageManager>()?.ApplyDamage(1000);
+    }
+
+    public static void Win()
+    {
+        for (int i = 0; i < 10 && !Shown("WinDialog"); i++)
+        {
+            Host.Run(4f);
+            Kill("Tank", "Truck", "Soldier", "Aircraft");
+            Host.Run(0.1f);
+        }
     }
 }
