@@ -291,9 +291,8 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(source.name, true) { tag = source.tag };
-            go.active = source.activeSelf;
-            var t = (Transform)go.Add(new Transform());
+            var go = new GameObject(source.name) { tag = source.tag, awake = false, active = source.activeSelf };
+            Transform t = go.transform;
             t.localPosition = source.transform.localPosition;
             t.localRotation = source.transform.localRotation;
             t.parent = parent;

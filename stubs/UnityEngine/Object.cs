@@ -98,16 +98,12 @@ namespace UnityEngine
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
-        public GameObject(string name) : this(name, true)
-        {
-            Add(new Transform());
-            awake = !Host.building;
-        }
-
-        internal GameObject(string name, bool inScene)
+        public GameObject(string name)
         {
             this.name = name;
-            if (inScene) Host.objects.Add(this);
+            Add(new Transform());
+            awake = !Host.building;
+            Host.objects.Add(this);
         }
 
         internal Component Add(Component c)
