@@ -140,7 +140,7 @@ public static class Scenes
         tankControl.RotateSpeed = 3f;
         tankControl.radius = 18f;
         tankControl.maxDistance = 22f;
-        tankControl.fireRate = 0f;
+        tankControl.fireRate = 1f;
         tankControl.Sounds = new[] { crash, cannon };
         tankControl.shootEffect = Make("ShootEffect", tank.transform);
         tankControl.weaponControl = Weapons(tank, grenade, 1f, "Cannon");
@@ -201,7 +201,7 @@ public static class Scenes
         ExplosionEffectGuns airBlast = airWreck.AddComponent<ExplosionEffectGuns>();
         airBlast.explosionObjs = new[] { Part("Rotor", airWreck.transform) };
         airBlast.exp = fire;
-        airBlast.Force = new Vector3(3, 3, 3);
+        airBlast.Force = new Vector3(1, 0, 1);
         airBlast.Sounds = new[] { explosion };
         Host.MakePrefab(airWreck);
         GameObject aircraft = Make("Aircraft", null, true, "Aircraft");

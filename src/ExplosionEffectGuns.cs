@@ -36,9 +36,9 @@ public class ExplosionEffectGuns : MonoBehaviour
             {
                 Instantiate(exp, transform.position, transform.rotation);
                 // Each axis of Force sets a symmetric range, e.g. x = 3 gives -3 to 3; the result
-                // is used as the explosion centre.
+                // offsets the explosion centre from this effect's position.
                 Vector3 force = new Vector3(Random.Range(-Force.x, Force.x), Random.Range(-Force.y, Force.y), Random.Range(-Force.z, Force.z));
-                explosionObjs[i].rigidbody.AddExplosionForce(100f, force, 2f, 2f);
+                explosionObjs[i].rigidbody.AddExplosionForce(100f, transform.position + force, 2f, 2f);
             }
 
             Destroy(explosionObjs[i], LifeTimeObject);

@@ -5,7 +5,8 @@ public class GameOverDialogController : MonoBehaviour {
 	public GameObject mainPanel;
 	
 	void Start () {
-		GameObject.Find("AdmobMainGame").GetComponent<AdmobScript>().ShowBanner();
+		if (GameObject.Find("AdmobMainGame"))
+			GameObject.Find("AdmobMainGame").GetComponent<AdmobScript>().ShowBanner();
 	}
 	
 	void Update () {
@@ -22,7 +23,8 @@ public class GameOverDialogController : MonoBehaviour {
 		GuiController.isPlaying = true;
 		GameController.isWin = false;
 		
-		GameObject.Find("AdmobMainGame").GetComponent<AdmobScript>().DestroyBanner();
+		if (GameObject.Find("AdmobMainGame"))
+			GameObject.Find("AdmobMainGame").GetComponent<AdmobScript>().DestroyBanner();
 		
 		// Restart is a full reset: level 1 and the default ammo are saved so Awake in the next
 		// scene loads them.
@@ -54,7 +56,8 @@ public class GameOverDialogController : MonoBehaviour {
 		GuiController.isPlaying = true;
 		GameController.isWin = false;
 		
-		GameObject.Find("AdmobMainGame").GetComponent<AdmobScript>().DestroyBanner();
+		if (GameObject.Find("AdmobMainGame"))
+			GameObject.Find("AdmobMainGame").GetComponent<AdmobScript>().DestroyBanner();
 		
 		MainConfigs.levelGame = 1;
 		MainConfigs.ammo[0] = 200; 

@@ -357,7 +357,7 @@ public class GuiController : MonoBehaviour {
 		//change alpha
 		iTween.ValueTo(supportLabel,iTween.Hash( 
 			"from", 0f,
-			"to", 255f,
+			"to", 1f,
 			"time", 0f,
 			"onupdatetarget", this.gameObject,
 			"onupdate", "setAlpha",
@@ -369,7 +369,7 @@ public class GuiController : MonoBehaviour {
 	{
 		//change alpha
 		iTween.ValueTo(supportLabel,iTween.Hash( 
-			"from", 255f,
+			"from", 1f,
 			"to", 0f,
 			"time", 3f,
 			"onupdatetarget", this.gameObject,

@@ -20,6 +20,8 @@ public class PlayerController : MonoBehaviour
 
     public static int currentAmmo;
 
+    private bool isDead;
+
     void OnCollisionEnter(Collision collision) 
     {
         if (collision.gameObject.tag.Equals("Grenade") || collision.gameObject.tag.Equals("Tank"))
@@ -70,8 +72,8 @@ public class PlayerController : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
-        // Running out of all four ammo types counts as death.
-        if (ammo[0] == 0 && ammo[1] == 0 && ammo[2] == 0 && ammo[3] == 0)
+        // Running out of all four ammo types counts as death, once.
+        if (!isDead && ammo[0] == 0 && ammo[1] == 0 && ammo[2] == 0 && ammo[3] == 0)
         {
             Dead();
             GameController.instance.guiControl.gameOver.SetActive(true);
@@ -145,6 +147,7 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public void Dead()
     {
+        isDead = true;
         Destroy(easyTouchController);
         MainConfigs.levelGame = 1;
         MainConfigs.ammo[0] = 200;

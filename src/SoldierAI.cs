@@ -172,8 +172,9 @@ public class SoldierAI : MonoBehaviour
         Velocity.z = transform.forward.z * moveSpeed * Time.deltaTime;
         rigidbody.velocity = Velocity;
         Quaternion rotation = rigidbody.rotation;
-        // Clearing x keeps the soldier from tipping forward as it turns.
-        rotation.x = 0f;
+        // Levelling the facing keeps the soldier from tipping forward as it turns.
+        Vector3 facing = rotation * Vector3.forward;
+        rotation = Quaternion.LookRotation(new Vector3(facing.x, 0f, facing.z));
         rigidbody.rotation = rotation;        
         // Within 2 units of the target the round ends and the soldier may attack and shoot again.
         if (Vector3.Distance(this.gameObject.transform.position, targetPosition) < 2f)

@@ -36,18 +36,13 @@ public class TankController : EnemyBaseController
     }
     public IEnumerator Shoot()
     {
-        // The cooldown advances by one frame's delta only on calls that don't fire, and resets to
-        // 0 after a shot.
+        // The cooldown advances every physics step in FixedUpdate and resets to 0 after a shot.
         if (shootTime >= fireRate)
         {
             weaponControl.GetCurrentWeapon().Shoot();
             AudioSource.PlayClipAtPoint(Sounds[1], transform.position);
             shootTime = 0;
             yield return new WaitForSeconds(1.5f);
-        }
-        else
-        {
-            shootTime += Time.deltaTime;
         }
         // Whether or not it fired, control passes to circling.
         canShoot = false;
@@ -108,6 +103,7 @@ public class TankController : EnemyBaseController
 
     void FixedUpdate()
     {
+        shootTime += Time.deltaTime;
         float distance = Vector3.Distance(GameObject.Find("Player").transform.localPosition, gameObject.transform.position);
         // Approach stops inside radius; canShoot is set on every approach step.
         if (moveObject == true)

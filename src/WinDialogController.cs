@@ -61,7 +61,8 @@ public class WinDialogController : MonoBehaviour
     {
         Time.timeScale = 1f;
         GameController.isWin = false;
-        GameObject.Find("AdmobMainGame").GetComponent<AdmobScript>().HideBanner();
+        if (GameObject.Find("AdmobMainGame"))
+            GameObject.Find("AdmobMainGame").GetComponent<AdmobScript>().HideBanner();
         ES2.Save<int>(MainConfigs.levelGame,"es2Level");
         ES2.Save<int>(MainConfigs.ammo,"es2ammo");
         Application.LoadLevel("LoadingScene");
@@ -79,7 +80,8 @@ public class WinDialogController : MonoBehaviour
         GuiController.isPause = false;
         GuiController.isPlaying = true;
         GameController.isWin = false;
-        GameObject.Find("AdmobMainGame").GetComponent<AdmobScript>().HideBanner();
+        if (GameObject.Find("AdmobMainGame"))
+            GameObject.Find("AdmobMainGame").GetComponent<AdmobScript>().HideBanner();
         Application.LoadLevel(0);
     }
 

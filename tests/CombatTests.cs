@@ -96,6 +96,9 @@ public class CombatTests
         Play.Hold("Fire", 0.02f);
         Host.Step();
         Assert.True(Play.Shown("GameOverDialog"));
+        Host.PressKey(KeyCode.Escape);
+        Host.Run(0.04f);
+        Assert.False(Play.Shown("GameOverDialog"));
     }
 
     [Fact]
@@ -145,6 +148,7 @@ public class CombatTests
         Play.Kill("Aircraft");
         Host.Run(1.1f);
         Assert.False(Play.Shown("TankWreck(Clone)"));
+        Assert.NotEqual(0f, Play.Get<Rigidbody>("Rotor").velocity.x);
         Assert.Equal(3, Play.Count("Fire(Clone)"));
         Host.Run(0.6f);
         Assert.False(Play.Shown("AircraftWreck(Clone)"));

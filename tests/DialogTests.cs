@@ -37,10 +37,17 @@ public class DialogTests
         Assert.True(Play.Shown("WinConfirmQuitPanel"));
         Play.Click("No");
         Assert.True(Play.Shown("WinPanel"));
+        Play.Ad.gameObject.name = "Ads";
         Play.Click("Quit");
         Play.Click("Yes");
         Assert.Equal("Menu", Host.sceneName);
         Assert.False(ES2.Exists("es2Level"));
+        Play.Load(1);
+        Play.Win();
+        Play.Ad.gameObject.name = "Ads";
+        Play.Click("Next");
+        Assert.Equal(2, ES2.Load<int>("es2Level"));
+        Assert.Equal("LoadingScene", Host.sceneName);
     }
 
     [Theory]
@@ -63,6 +70,7 @@ public class DialogTests
         Host.Run(0.04f);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Play.Ad.bannerShown);
+        Play.Ad.gameObject.name = "Ads";
         Play.Click("Quit");
         Play.Click("No");
         Play.Click("Restart");
@@ -70,6 +78,7 @@ public class DialogTests
         Assert.Equal(100, PlayerController.healthPoint);
         Assert.Equal(1, ES2.Load<int>("es2Level"));
         Host.Step();
+        Play.Ad.gameObject.name = "Ads";
         Play.Player.ApplyNormalDamage(100);
         Host.Step();
         Play.Click("Quit");

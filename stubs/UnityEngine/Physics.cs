@@ -35,10 +35,10 @@ namespace UnityEngine
 
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
         {
-            Vector3 centre = explosionPosition - Vector3.up * upwardsModifier;
-            Vector3 away = transform.position - centre;
+            Vector3 away = transform.position - explosionPosition;
             if (away.magnitude > explosionRadius) return;
-            AddForce(away.normalized * explosionForce * (1f - away.magnitude / explosionRadius));
+            Vector3 push = transform.position - (explosionPosition - Vector3.up * upwardsModifier);
+            AddForce(push.normalized * explosionForce * (1f - away.magnitude / explosionRadius));
         }
 
         internal void Move(float dt)
