@@ -52,9 +52,9 @@ public class GameController : MonoBehaviour {
 	
 	void Awake(){
 		// Sound
-		if(ES2.Exists("es2sound"))
+		if(ES2.Exists(MainConfigs.ES2KEY_SOUND))
 		{
-			MainConfigs.soundEnable = ES2.Load<bool>("es2sound");
+			MainConfigs.soundEnable = ES2.Load<bool>(MainConfigs.ES2KEY_SOUND);
 		}
 		else
 		{
@@ -73,9 +73,9 @@ public class GameController : MonoBehaviour {
 		
 		isSpwanTank = false;
 		
-		if(ES2.Exists("es2Level"))
+		if(ES2.Exists(MainConfigs.ES2KEY_LEVEL))
 		{
-			MainConfigs.levelGame = ES2.Load<int>("es2Level");
+			MainConfigs.levelGame = ES2.Load<int>(MainConfigs.ES2KEY_LEVEL);
 		}
 		else
 		{
@@ -149,14 +149,14 @@ public class GameController : MonoBehaviour {
         }
 		
 		// Joystick
-		if(ES2.Exists("es2Sensitive"))
+		if(ES2.Exists(MainConfigs.ES2KEY_SENSITIVE))
 		{
-			MainConfigs.sensitiveJoystick = ES2.Load<float>("es2Sensitive");
+			MainConfigs.sensitiveJoystick = ES2.Load<float>(MainConfigs.ES2KEY_SENSITIVE);
 		}
 		else
 		{
 			MainConfigs.sensitiveJoystick = 100; 
-			ES2.Save(MainConfigs.sensitiveJoystick, "es2Sensitive");
+			ES2.Save(MainConfigs.sensitiveJoystick, MainConfigs.ES2KEY_SENSITIVE);
 		}
 		
 		playerControl.SetRotateJoystickValue();

@@ -34,8 +34,8 @@ public class GameOverDialogController : MonoBehaviour {
 		MainConfigs.ammo[2] = 5;
 		MainConfigs.ammo[3] = 5;
 		
-		ES2.Save(MainConfigs.levelGame, "es2Level");
-		ES2.Save(MainConfigs.ammo, "es2ammo");
+		ES2.Save(MainConfigs.levelGame, MainConfigs.ES2KEY_LEVEL);
+		ES2.Save(MainConfigs.ammo, MainConfigs.ES2KEY_AMMO);
 		
 		// Scene index 1 reloads the game; quitting loads index 0.
 		Application.LoadLevel(1);	
@@ -65,8 +65,8 @@ public class GameOverDialogController : MonoBehaviour {
 		MainConfigs.ammo[2] = 5;
 		MainConfigs.ammo[3] = 5;
 		
-		ES2.Save(MainConfigs.levelGame, "es2Level");
-		ES2.Save(MainConfigs.ammo, "es2ammo");
+		ES2.Save(MainConfigs.levelGame, MainConfigs.ES2KEY_LEVEL);
+		ES2.Save(MainConfigs.ammo, MainConfigs.ES2KEY_AMMO);
 		
 		Application.LoadLevel(0);			
 	}

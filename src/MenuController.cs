@@ -25,9 +25,9 @@ public class MenuController : MonoBehaviour
 
         // With no saved level the game starts at level 1, which also decides the Start/Continue
         // label below.
-        if (ES2.Exists("es2Level"))
+        if (ES2.Exists(MainConfigs.ES2KEY_LEVEL))
         {
-            MainConfigs.levelGame = ES2.Load<int>("es2Level");
+            MainConfigs.levelGame = ES2.Load<int>(MainConfigs.ES2KEY_LEVEL);
         }
         else
         {
@@ -46,9 +46,9 @@ public class MenuController : MonoBehaviour
             continueLabel.text = "Continue";
         }
 
-        if (ES2.Exists("es2sound"))
+        if (ES2.Exists(MainConfigs.ES2KEY_SOUND))
         {
-            MainConfigs.soundEnable = ES2.Load<bool>("es2sound");
+            MainConfigs.soundEnable = ES2.Load<bool>(MainConfigs.ES2KEY_SOUND);
         }
         else
         {
@@ -68,9 +68,9 @@ public class MenuController : MonoBehaviour
 
 
         // Sensitivity is stored on a 0 to 100 scale; 100 is the default when nothing is saved.
-        if (ES2.Exists("es2Sensitive"))
+        if (ES2.Exists(MainConfigs.ES2KEY_SENSITIVE))
         {
-            MainConfigs.sensitiveJoystick = ES2.Load<float>("es2Sensitive");
+            MainConfigs.sensitiveJoystick = ES2.Load<float>(MainConfigs.ES2KEY_SENSITIVE);
         }
         else
         {
@@ -111,9 +111,9 @@ public class MenuController : MonoBehaviour
         MainConfigs.ammo[2] = 5;
         MainConfigs.ammo[3] = 5;
         GameController.isWin = false;
-        ES2.Save<int>(MainConfigs.ammo,"es2ammo");
+        ES2.Save<int>(MainConfigs.ammo,MainConfigs.ES2KEY_AMMO);
         GameObject.Find("AdmobMenu").GetComponent<AdmobScript>().HideBanner();
-        ES2.Save<int>(MainConfigs.levelGame,"es2Level");
+        ES2.Save<int>(MainConfigs.levelGame,MainConfigs.ES2KEY_LEVEL);
         Application.LoadLevel("LoadingScene");
     }
 
@@ -134,7 +134,7 @@ public class MenuController : MonoBehaviour
             AudioListener.volume = 0f;
         }
         MainConfigs.soundEnable = UIToggle.current.value;
-        ES2.Save<bool>(MainConfigs.soundEnable, "es2sound");
+        ES2.Save<bool>(MainConfigs.soundEnable, MainConfigs.ES2KEY_SOUND);
     }
 
     /// <summary>
@@ -143,8 +143,8 @@ public class MenuController : MonoBehaviour
     /// </summary>
     public void Back()
     {
-        ES2.Save<bool>(MainConfigs.soundEnable, "es2sound");
-        ES2.Save<float>(MainConfigs.sensitiveJoystick, "es2Sensitive");
+        ES2.Save<bool>(MainConfigs.soundEnable, MainConfigs.ES2KEY_SOUND);
+        ES2.Save<float>(MainConfigs.sensitiveJoystick, MainConfigs.ES2KEY_SENSITIVE);
         settingPanel.SetActive(false);
         playGamePanel.SetActive(true);
     }

@@ -45,7 +45,7 @@ public class PauseDialogController : MonoBehaviour
 
     public void BackOnClick()
     {
-		ES2.Save<float>(MainConfigs.sensitiveJoystick, "es2Sensitive");
+		ES2.Save<float>(MainConfigs.sensitiveJoystick, MainConfigs.ES2KEY_SENSITIVE);
         settingPanel.SetActive(false);
         pausePanel.SetActive(true);
     }
@@ -75,7 +75,7 @@ public class PauseDialogController : MonoBehaviour
             AudioListener.volume = 0f;
         }
         MainConfigs.soundEnable = UIToggle.current.value;
-        ES2.Save<bool>(MainConfigs.soundEnable,"es2sound");
+        ES2.Save<bool>(MainConfigs.soundEnable,MainConfigs.ES2KEY_SOUND);
     }
 
     /// <summary>

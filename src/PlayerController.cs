@@ -45,10 +45,10 @@ public class PlayerController : MonoBehaviour
         ammo[3] = 5;
         currentAmmo = 0;
 
-        if (ES2.Exists("es2ammo"))
+        if (ES2.Exists(MainConfigs.ES2KEY_AMMO))
         {
             // Assumes the saved array has at least four entries.
-            MainConfigs.ammo = ES2.LoadArray<int>("es2ammo");
+            MainConfigs.ammo = ES2.LoadArray<int>(MainConfigs.ES2KEY_AMMO);
             ammo[0] = MainConfigs.ammo[0];
             ammo[1] = MainConfigs.ammo[1];
             ammo[2] = MainConfigs.ammo[2];
@@ -154,8 +154,8 @@ public class PlayerController : MonoBehaviour
         MainConfigs.ammo[1] = 10;
         MainConfigs.ammo[2] = 5;
         MainConfigs.ammo[3] = 5;
-        ES2.Save<int>(MainConfigs.levelGame,"es2Level");
-        ES2.Save<int>(MainConfigs.ammo,"es2ammo");
+        ES2.Save<int>(MainConfigs.levelGame,MainConfigs.ES2KEY_LEVEL);
+        ES2.Save<int>(MainConfigs.ammo,MainConfigs.ES2KEY_AMMO);
         GetComponent<Animator>().enabled = true;
         GameController.instance.EndGame();
     }

@@ -31,9 +31,9 @@ public class SpawnSoldier : MonoBehaviour
 
     void Awake()
     {
-        if (ES2.Exists("es2Level"))
+        if (ES2.Exists(MainConfigs.ES2KEY_LEVEL))
         {
-            MainConfigs.levelGame = ES2.Load<int>("es2Level");
+            MainConfigs.levelGame = ES2.Load<int>(MainConfigs.ES2KEY_LEVEL);
         }
         else
         {

@@ -13,9 +13,9 @@ public class WeatherController : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
-        if (ES2.Exists("es2Level"))
+        if (ES2.Exists(MainConfigs.ES2KEY_LEVEL))
         {
-            MainConfigs.levelGame = ES2.Load<int>("es2Level");
+            MainConfigs.levelGame = ES2.Load<int>(MainConfigs.ES2KEY_LEVEL);
         }
 
         // Every fifth level (5, 10, 15 and so on) is a night level with the flashlight instead of

@@ -63,8 +63,8 @@ public class WinDialogController : MonoBehaviour
         GameController.isWin = false;
         if (GameObject.Find("AdmobMainGame"))
             GameObject.Find("AdmobMainGame").GetComponent<AdmobScript>().HideBanner();
-        ES2.Save<int>(MainConfigs.levelGame,"es2Level");
-        ES2.Save<int>(MainConfigs.ammo,"es2ammo");
+        ES2.Save<int>(MainConfigs.levelGame,MainConfigs.ES2KEY_LEVEL);
+        ES2.Save<int>(MainConfigs.ammo,MainConfigs.ES2KEY_AMMO);
         Application.LoadLevel("LoadingScene");
     }
 
