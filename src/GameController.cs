@@ -207,14 +207,14 @@ public class GameController : MonoBehaviour {
 			while(true)
 			{
 				pos = Random.Range(0, spawnPos.Length);
-				bol = Physics.CheckSphere(new Vector3(spawnPos[pos].localPosition.x, spawnPos[pos].localPosition.y, spawnPos[pos].localPosition.z), 0.5f);
+				bol = Physics.CheckSphere(spawnPos[pos].localPosition, 0.5f);
 					
 				if(!bol)
 					break;
 			}
 		
 			// Height comes from the spawn point's local Y, while X and Z use its world position.
-			Instantiate( tankPrefab[randomIndex],new Vector3(spawnPos[pos].position.x, spawnPos[pos].localPosition.y, spawnPos[pos].position.z), tankPrefab[randomIndex].gameObject.transform.localRotation);
+			Instantiate( tankPrefab[randomIndex],new Vector3(spawnPos[pos].position.x, spawnPos[pos].localPosition.y, spawnPos[pos].position.z), tankPrefab[randomIndex].transform.localRotation);
 			
 			totalTank--;
 			currentTank++;

@@ -203,7 +203,6 @@ public class GuiController : MonoBehaviour {
 		turnTank = GameController.countTurn;
 		turnSoldier = SpawnSoldier.countTurnSoldier;
 		turnAir = SpawnAirCraft.countTurnAir;
-		turnSoldier = SpawnSoldier.countTurnSoldier;
 	}
 	
 	//Weapon Button on click

@@ -78,7 +78,7 @@ public class MenuController : MonoBehaviour
         }
         
         // The slider works in 0 to 1, so the stored value is divided by 100, e.g. 75 becomes 0.75.
-        sensitiveSlider.value = (float)MainConfigs.sensitiveJoystick / 100f;
+        sensitiveSlider.value = MainConfigs.sensitiveJoystick / 100f;
 	}
 	
 	// Update is called once per frame
@@ -152,6 +152,6 @@ public class MenuController : MonoBehaviour
     public void SensitiveOnValueChange()
     {
         // Converts the 0 to 1 slider back to the 0 to 100 scale, e.g. 0.5 gives 50.
-        MainConfigs.sensitiveJoystick = (float)UIProgressBar.current.value * 100f;
+        MainConfigs.sensitiveJoystick = UIProgressBar.current.value * 100f;
     }
 }

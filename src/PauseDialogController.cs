@@ -16,7 +16,7 @@ public class PauseDialogController : MonoBehaviour
 	void Start () 
     {
         soundCheckbox.value = MainConfigs.soundEnable;
-        sensitiveSlider.value = (float)MainConfigs.sensitiveJoystick / 100f;
+        sensitiveSlider.value = MainConfigs.sensitiveJoystick / 100f;
         // Time is frozen in Start, so this runs when the dialog object is first enabled, not on
         // every later enable.
         Time.timeScale = 0.0f;
@@ -84,7 +84,7 @@ public class PauseDialogController : MonoBehaviour
     /// </summary>
     public void SensitiveOnValueChange()
     {
-        MainConfigs.sensitiveJoystick = (float)UIProgressBar.current.value * 100f;
+        MainConfigs.sensitiveJoystick = UIProgressBar.current.value * 100f;
         GameController.instance.playerControl.SetRotateJoystickValue();
     }
 
