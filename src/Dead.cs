@@ -21,9 +21,9 @@ public class Dead : MonoBehaviour
     IEnumerator dead()
     {
         // The upper bound of Random.Range for ints is exclusive, so this gives 0 or 1.
-        int rdDead = Random.Range(0,2);
+        int deathAnimation = Random.Range(0,2);
 
-        if (rdDead == 0)
+        if (deathAnimation == 0)
         {
             animation.Play("soldierDieBack");
         }

@@ -198,7 +198,7 @@ public class GameController : MonoBehaviour {
 		for (int i = 0; i < tankCountBase; i++)
 		{	
 			int randomIndex = Random.Range(0, tankPrefab.Length);		
-			bool bol = true;
+			bool occupied = true;
 			int pos = 0;
 			
 			//
@@ -207,9 +207,9 @@ public class GameController : MonoBehaviour {
 			while(true)
 			{
 				pos = Random.Range(0, spawnPos.Length);
-				bol = Physics.CheckSphere(spawnPos[pos].localPosition, 0.5f);
+				occupied = Physics.CheckSphere(spawnPos[pos].localPosition, 0.5f);
 					
-				if(!bol)
+				if(!occupied)
 					break;
 			}
 		

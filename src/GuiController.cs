@@ -328,8 +328,8 @@ public class GuiController : MonoBehaviour {
 				// interstitial is shown only after more than timeShowInterstitialInMinutes, 2 by
 				// default.
 				interstitialAdsDate = System.DateTime.Parse(ES2.Load<string>("InterstitialTime"));
-				double checkTime = (System.DateTime.Now.Subtract(interstitialAdsDate)).TotalMinutes;
-				if(checkTime > timeShowInterstitialInMinutes){
+				double elapsedMinutes = System.DateTime.Now.Subtract(interstitialAdsDate).TotalMinutes;
+				if(elapsedMinutes > timeShowInterstitialInMinutes){
 					ES2.Save(System.DateTime.Now.ToString(),"InterstitialTime");
 					Admob.GetComponent<AdmobScript>().ShowInterstitial();
 					Debug.Log("ShowInterstitialAds");
