@@ -5,7 +5,7 @@ using Xunit;
 public class CombatTests
 {
     [Fact]
-    public void J6_EnemyTank_DrivesInAndFires()
+    public void EnemyTank_DrivesInAndFires()
     {
         Play.Load(1);
         Play.Kill("Aircraft");
@@ -14,7 +14,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void J8_Soldier_ShootsOnceARound()
+    public void Soldier_ShootsOnceARound()
     {
         Play.Load(1);
         Play.Kill("Aircraft");
@@ -31,7 +31,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void J9_SoldierDeaths_AnimateAndGo()
+    public void SoldierDeaths_AnimateAndGo()
     {
         Play.Load(1);
         Play.Kill("Aircraft");
@@ -51,7 +51,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void J10_Aircraft_AimsFiresCounts()
+    public void Aircraft_AimsFiresCounts()
     {
         Play.Load(1);
         GameObject aircraft = GameObject.FindWithTag("Aircraft");
@@ -67,7 +67,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void J11_Player_SavedAmmoAndFire()
+    public void Player_SavedAmmoAndFire()
     {
         Play.Load(1, 1, new[] { 50, 3, 2, 1 });
         Assert.Equal(new[] { 50, 3, 2, 1 }, PlayerController.ammo);
@@ -77,7 +77,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void Rule_EmptySlotAndFireRate()
+    public void EmptySlotAndFireRate()
     {
         Play.Load(1, 1, new[] { 0, 10, 5, 5 });
         Play.Hold("Fire", 0.02f);
@@ -90,7 +90,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void Rule_NoAmmoEndsGame()
+    public void NoAmmoEndsGame()
     {
         Play.Load(1, 1, new[] { 1, 0, 0, 0 });
         Play.Hold("Fire", 0.02f);
@@ -102,7 +102,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void Rule_DeathResetsSave()
+    public void DeathResetsSave()
     {
         Play.Load(1, 6, new[] { 1, 2, 3, 4 });
         Play.Player.ApplyNormalDamage(100);
@@ -116,7 +116,7 @@ public class CombatTests
     [InlineData(40, "green")]
     [InlineData(60, "yellow")]
     [InlineData(80, "red")]
-    public void Rule_HpBarColours(int damage, string colour)
+    public void HpBarColours(int damage, string colour)
     {
         Play.Load(1);
         UISprite bar = Play.Get<UISprite>("HPForeground");
@@ -126,7 +126,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void Rule_OutOfRangeWeapon()
+    public void OutOfRangeWeapon()
     {
         Play.Load(1);
         WeaponController weapons = Play.Player.weaponControl;
@@ -137,7 +137,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void J17_Explosions_EffectsAndCleanUp()
+    public void Explosions_EffectsAndCleanUp()
     {
         Play.Load(1);
         Play.Kill("Tank");

@@ -5,7 +5,7 @@ using Xunit;
 public class DialogTests
 {
     [Fact]
-    public void J12_Hud_StateWeaponsBlood()
+    public void Hud_StateWeaponsBlood()
     {
         Play.Load(1);
         Assert.Equal("1", Play.Get<UILabel>("LevelLabel").text);
@@ -28,7 +28,7 @@ public class DialogTests
     }
 
     [Fact]
-    public void J13_Win_QuitAsksThenMenu()
+    public void Win_QuitAsksThenMenu()
     {
         Play.Load(1);
         Play.Win();
@@ -54,7 +54,7 @@ public class DialogTests
     [InlineData(3, 300)]
     [InlineData(4, 350)]
     [InlineData(9, 400)]
-    public void Rule_WinRewardTiers(int level, int ammo)
+    public void WinRewardTiers(int level, int ammo)
     {
         Play.Load(1, level);
         Play.Win();
@@ -63,7 +63,7 @@ public class DialogTests
     }
 
     [Fact]
-    public void J14_GameOver_RestartOrQuit()
+    public void GameOver_RestartOrQuit()
     {
         Play.Load(1, 4);
         Play.Player.ApplyNormalDamage(100);
@@ -87,7 +87,7 @@ public class DialogTests
     }
 
     [Fact]
-    public void J15_Pause_SettingsResumeQuit()
+    public void Pause_SettingsResumeQuit()
     {
         Play.Load(1);
         Play.Click("Pause");
@@ -112,7 +112,7 @@ public class DialogTests
     }
 
     [Fact]
-    public void J20_Interstitial_OnceOnWin()
+    public void Interstitial_OnceOnWin()
     {
         Play.Load(1);
         Play.Win();
@@ -122,7 +122,7 @@ public class DialogTests
     }
 
     [Fact]
-    public void Rule_InterstitialThrottle()
+    public void InterstitialThrottle()
     {
         Play.Load(1);
         AdmobScript ad = Play.Ad;

@@ -5,7 +5,7 @@ using Xunit;
 public class GameTests
 {
     [Fact]
-    public void J4_GameSetUp_Defaults()
+    public void GameSetUp_Defaults()
     {
         Play.Load(1);
         Assert.Equal(1, MainConfigs.levelGame);
@@ -19,7 +19,7 @@ public class GameTests
     [InlineData(1, 1, 1, 1)]
     [InlineData(7, 4, 2, 2)]
     [InlineData(12, 6, 3, 3)]
-    public void Rule_WavesByLevel(int level, int tanks, int turns, int soldierTurns)
+    public void WavesByLevel(int level, int tanks, int turns, int soldierTurns)
     {
         Play.Load(1, level);
         Assert.Equal(tanks, Play.Get<GameController>("GameController").tankCountBase);
@@ -29,7 +29,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J5_TankWaves_UntilTurnsEnd()
+    public void TankWaves_UntilTurnsEnd()
     {
         Play.Load(1, 5);
         Assert.Equal(3, GameController.aliveTank);
@@ -44,7 +44,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J7_SoldierTrucks_StopAndUnload()
+    public void SoldierTrucks_StopAndUnload()
     {
         Play.Load(1, 7);
         Assert.Single(GameObject.FindGameObjectsWithTag("Truck"));
@@ -61,7 +61,7 @@ public class GameTests
     [Theory]
     [InlineData(4, false)]
     [InlineData(10, true)]
-    public void J16_Weather_NightEveryFifth(int level, bool night)
+    public void Weather_NightEveryFifth(int level, bool night)
     {
         Play.Load(1, level);
         Assert.Equal(night, Play.Shown("FlashLight"));
@@ -70,7 +70,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J18_Camera_FollowsAndCaptures()
+    public void Camera_FollowsAndCaptures()
     {
         Play.Load(1);
         string shot = Path.Combine(Play.SaveFolder, CameraCaptureSceen.screenshotFilename);

@@ -4,7 +4,7 @@ using Xunit;
 public class MenuTests
 {
     [Fact]
-    public void J1_MainMenu_SettingsAndRestart()
+    public void MainMenu_SettingsAndRestart()
     {
         Play.Load(0);
         Host.PressKey(KeyCode.Escape);
@@ -29,7 +29,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_MenuTank_FiresAndTurns()
+    public void MenuTank_FiresAndTurns()
     {
         Play.Load(0);
         Host.Run(3f);
@@ -38,7 +38,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_Loading_BarThenGame()
+    public void Loading_BarThenGame()
     {
         Play.Load(2);
         UISlider bar = Play.Get<UISlider>("LoadingBar");
@@ -49,7 +49,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J19_KeyboardTank_DriveFireSwitch()
+    public void KeyboardTank_DriveFireSwitch()
     {
         Play.Load(0);
         Transform player = GameObject.Find("Player").transform;
@@ -67,7 +67,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J21_SavedProgress_ReadNextRun()
+    public void SavedProgress_ReadNextRun()
     {
         Play.NewSave();
         ES2.Save(false, "es2sound");
